@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+
+namespace Assets.Scripts.Plugin
+{
+    internal class PluginUtility
+    {
+        public static void CheckApplicationName()
+        {
+            // Only the Windows editor is checked. Everywhere else returns without checking.
+            if (Application.platform != RuntimePlatform.WindowsEditor)
+            {
+                return;
+            }
+
+            var unityProjectName = GetProjectName();
+            if (unityProjectName != PluginConstants.APPLICAITON_NAME)
+            {
+                throw new Exception("Application Name: "
+                                    + PluginConstants.APPLICAITON_NAME
+                                    + " Does Not Match Datapath Project Name: "
+                                    + unityProjectName);
+            }
+        }
+
+        private static string GetProjectName()
+        {
+            // dataPath ends in /Assets, so the second-to-last segment is the project folder, e.g.
+            // ".../PlanningCraps/Assets" gives "PlanningCraps".
+            string s = Application.dataPath;
+            string[] parts = s.Split('/');
+            string projectName = parts[parts.Length - 2];
+            return projectName;
+        }
+
+        public static string GetPageString(string page)
+        {
+            // For example, a "Roll" view on Android becomes "Android/PlanningCraps/Roll/".
+            return Application.platform + "/" + PluginConstants.APPLICAITON_NAME + "/" + page + "/";
+        }
+    }
+}
