@@ -16,8 +16,8 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static bool quitting;
-        private static readonly List<KeyValuePair<IEnumerator, float>> coroutines = new List<KeyValuePair<IEnumerator, float>>();
-        private static float time;
+        private static readonly List<KeyValuePair<IEnumerator, int>> coroutines = new List<KeyValuePair<IEnumerator, int>>();
+        private static int frame;
 
         public static IReadOnlyList<GameObject> Scene
         {
@@ -36,9 +36,10 @@ namespace UnityEngine
         /// </summary>
         public static void Run(float seconds)
         {
-            for (int frame = 0; frame < Math.Round(seconds / FixedStep) && !quitting; frame++)
+            int end = frame + Frames(seconds);
+            while (frame < end && !quitting)
             {
-                time += FixedStep;
+                frame++;
                 List<MonoBehaviour> behaviours = Behaviours(scene);
                 foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
                 {
@@ -49,7 +50,7 @@ namespace UnityEngine
                 {
                     Send(behaviour, "Update");
                 }
-                foreach (KeyValuePair<IEnumerator, float> due in coroutines.Where(c => c.Value <= time).ToList())
+                foreach (KeyValuePair<IEnumerator, int> due in coroutines.Where(c => c.Value <= frame).ToList())
                 {
                     coroutines.Remove(due);
                     Advance(due.Key);
@@ -99,8 +100,13 @@ namespace UnityEngine
             if (routine.MoveNext())
             {
                 WaitForSeconds wait = routine.Current as WaitForSeconds;
-                coroutines.Add(new KeyValuePair<IEnumerator, float>(routine, time + (wait == null ? 0 : wait.seconds)));
+                coroutines.Add(new KeyValuePair<IEnumerator, int>(routine, frame + (wait == null ? 0 : Frames(wait.seconds))));
             }
+        }
+
+        private static int Frames(float seconds)
+        {
+            return (int)Math.Round(seconds / FixedStep);
         }
 
         private static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> objects)

@@ -30,6 +30,11 @@ public abstract class HostTest : IDisposable
         get { return output.ToString(); }
     }
 
+    protected string[] Lines
+    {
+        get { return Output.Split(Environment.NewLine); }
+    }
+
     /// <summary>
     /// Clears the helper that PluginFactory caches for the process, then asks it for a new one.
     /// </summary>
