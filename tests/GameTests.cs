@@ -48,7 +48,7 @@ public class GameTests : HostTest
         Host.Click(roller.ButtonRoll);
         Assert.Equal("", Program.Clickable(roller));
         GameObject die = Assert.Single(Dice);
-        Launch();
+        Host.Run(Host.FixedStep);
         Assert.True(die.transform.position.z > roller.transform.position.z);
         Assert.Equal("", Program.Clickable(roller));
 
