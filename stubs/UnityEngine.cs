@@ -217,6 +217,16 @@ namespace UnityEngine
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
+
+        public static bool operator ==(Vector3 a, Vector3 b)
+        {
+            return (a - b).magnitude < 1e-5f;
+        }
+
+        public static bool operator !=(Vector3 a, Vector3 b)
+        {
+            return !(a == b);
+        }
     }
 
     /// <summary>
@@ -285,7 +295,7 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        private static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "PlayerPrefs.txt");
+        private static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "PlayerPrefs.txt");
         private static Dictionary<string, int> values;
 
         /// <summary>

@@ -55,6 +55,12 @@ public class GameTests : HostTest
         Host.Run(5);
         Assert.True(die.GetComponent<Rigidbody>().IsSleeping());
         Assert.Equal("ButtonRoll ButtonManagerOverride ButtonSettings", Program.Clickable(roller));
+        Host.Click(roller.ButtonSettings);
+        Host.Run(Host.FixedStep);
+        Assert.Equal("ButtonRemoveAds ButtonWebsite ButtonMoreApps ButtonSettingsBack", Program.Clickable(roller));
+        Host.Click(roller.ButtonSettingsBack);
+        Host.Run(Host.FixedStep);
+        Assert.Equal("ButtonRoll ButtonManagerOverride ButtonSettings", Program.Clickable(roller));
         Host.Click(roller.ButtonRoll);
         Assert.NotSame(die, Assert.Single(Dice));
     }

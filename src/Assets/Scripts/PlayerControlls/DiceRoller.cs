@@ -229,13 +229,13 @@ namespace Assets.Scripts.PlayerControlls
 
         /// <summary>
         /// Once the die's rigidbody sleeps, the roll is over and the roll, override and settings
-        /// buttons reappear.
+        /// buttons reappear, unless the settings menu is open over them.
         /// </summary>
         public void Update()
         {
             if (currentRoll != null)
             {
-                if (currentRoll.GetComponent<Rigidbody>().IsSleeping())
+                if (currentRoll.GetComponent<Rigidbody>().IsSleeping() && OuterSettingsMenu.transform.localScale == Vector3.zero)
                 {
                     OuterButtonManagerOverride.transform.localScale = Vector3.one;
                     OuterButtonRoll.transform.localScale = Vector3.one;
