@@ -16,7 +16,7 @@ public class FakePluginHelper : IPluginHelper
     
     public FakePluginHelper()
     {
-        // Throws in the Windows editor if the project folder name differs from APPLICAITON_NAME.
+        // Throws in the Windows editor if the project folder name differs from APPLICATION_NAME.
         PluginUtility.CheckApplicationName();
     }
 

@@ -4,7 +4,7 @@ static internal class PluginConstants
     /// Used in every tracked page path and, in the Windows editor, checked against the project
     /// folder name.
     /// </summary>
-    public const string APPLICAITON_NAME = "PlanningCraps";
+    public const string APPLICATION_NAME = "PlanningCraps";
 
     // Advertising
     public const string ANDROID_ADMOB_ID = "ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_UNIT_ID";

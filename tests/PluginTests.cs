@@ -48,7 +48,7 @@ public class PluginTests : HostTest
         }
         Assert.Contains("GetBillingSupported()", Output);
         Assert.Contains("ShowAd(" + PluginConstants.ANDROID_ADMOB_ID + ")", Output);
-        Assert.Contains("TrackPageView(Android/" + PluginConstants.APPLICAITON_NAME + "/x/)", Output);
+        Assert.Contains("TrackPageView(Android/" + PluginConstants.APPLICATION_NAME + "/x/)", Output);
         Assert.Contains("GameClientSubmitScoreToLeaderboard(x, 7)", Output);
         Assert.True(helper.BillingSupported());
     }
@@ -72,7 +72,7 @@ public class PluginTests : HostTest
     [Fact]
     public void PageStringIsPlatformApplicationAndPage()
     {
-        Assert.Equal("LinuxPlayer/" + PluginConstants.APPLICAITON_NAME + "/Roll/", PluginUtility.GetPageString("Roll"));
+        Assert.Equal("LinuxPlayer/" + PluginConstants.APPLICATION_NAME + "/Roll/", PluginUtility.GetPageString("Roll"));
     }
 
     [Fact]
@@ -82,7 +82,7 @@ public class PluginTests : HostTest
         PluginUtility.CheckApplicationName();
         Assert.Throws<Exception>(() => HelperOn(RuntimePlatform.WindowsEditor));
 
-        Application.dataPath = "C:/Projects/" + PluginConstants.APPLICAITON_NAME + "/Assets";
+        Application.dataPath = "C:/Projects/" + PluginConstants.APPLICATION_NAME + "/Assets";
         Assert.IsType<FakePluginHelper>(HelperOn(RuntimePlatform.WindowsEditor));
     }
 

@@ -14,10 +14,10 @@ namespace Assets.Scripts.Plugin
             }
 
             var unityProjectName = GetProjectName();
-            if (unityProjectName != PluginConstants.APPLICAITON_NAME)
+            if (unityProjectName != PluginConstants.APPLICATION_NAME)
             {
                 throw new Exception("Application Name: "
-                                    + PluginConstants.APPLICAITON_NAME
+                                    + PluginConstants.APPLICATION_NAME
                                     + " Does Not Match Datapath Project Name: "
                                     + unityProjectName);
             }
@@ -36,7 +36,7 @@ namespace Assets.Scripts.Plugin
         public static string GetPageString(string page)
         {
             // For example, a "Roll" view on Android becomes "Android/PlanningCraps/Roll/".
-            return Application.platform + "/" + PluginConstants.APPLICAITON_NAME + "/" + page + "/";
+            return Application.platform + "/" + PluginConstants.APPLICATION_NAME + "/" + page + "/";
         }
     }
 }
