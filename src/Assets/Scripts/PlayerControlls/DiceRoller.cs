@@ -252,23 +252,23 @@ namespace Assets.Scripts.PlayerControlls
         {
             pluginHelper.TrackPageView("Manager Override");
 
-            float materForce = MaxManagerOverrideForce;
+            float overrideForce = MaxManagerOverrideForce;
 
             Vector3 directionToCenter = Vector3.zero - currentRoll.transform.position;
             directionToCenter = directionToCenter.normalized;
-            currentRoll.GetComponent<Rigidbody>().AddForce(directionToCenter * materForce);
+            currentRoll.GetComponent<Rigidbody>().AddForce(directionToCenter * overrideForce);
 
-            currentRoll.GetComponent<Rigidbody>().AddForce(Vector3.up * materForce);
+            currentRoll.GetComponent<Rigidbody>().AddForce(Vector3.up * overrideForce);
 
             currentRoll.GetComponent<Rigidbody>().AddForce(new Vector3(
-                                                                            Random.Range(-materForce, materForce),
-                                                                            Random.Range(-materForce, materForce),
-                                                                            Random.Range(-materForce, materForce)));
+                                                                            Random.Range(-overrideForce, overrideForce),
+                                                                            Random.Range(-overrideForce, overrideForce),
+                                                                            Random.Range(-overrideForce, overrideForce)));
 
             currentRoll.GetComponent<Rigidbody>().AddTorque(new Vector3(
-                                                                            Random.Range(-materForce, materForce),
-                                                                            Random.Range(-materForce, materForce),
-                                                                            Random.Range(-materForce, materForce)));
+                                                                            Random.Range(-overrideForce, overrideForce),
+                                                                            Random.Range(-overrideForce, overrideForce),
+                                                                            Random.Range(-overrideForce, overrideForce)));
         }
 
         /// <summary>
