@@ -79,8 +79,7 @@ namespace Assets.Scripts.PlayerControlls
 
                 // True whenever current ownership differs from the Start snapshot, so this can
                 // stay true on every later tick.
-                bool removeAdsOwnedStatus = oldRemoveAdsIapStatus != pluginHelper.BillingSkuOwned(BillingProducts.REMOVE_ADS);
-                if (removeAdsOwnedStatus)
+                if (oldRemoveAdsIapStatus != pluginHelper.BillingSkuOwned(BillingProducts.REMOVE_ADS))
                 {
                     ShowAd();
                 }
