@@ -27,10 +27,8 @@ namespace Assets.Scripts.Plugin
         {
             // dataPath ends in /Assets, so the second-to-last segment is the project folder, e.g.
             // ".../PlanningCraps/Assets" gives "PlanningCraps".
-            string s = Application.dataPath;
-            string[] parts = s.Split('/');
-            string projectName = parts[parts.Length - 2];
-            return projectName;
+            string[] parts = Application.dataPath.Split('/');
+            return parts[parts.Length - 2];
         }
 
         public static string GetPageString(string page)
